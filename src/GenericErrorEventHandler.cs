@@ -1,0 +1,9 @@
+using System;
+
+namespace AlraLio.Utility
+{
+	/// <summary>
+	/// Delegate used to report an exception.
+	/// </summary>
+	public delegate void GenericErrorEventHandler(Exception exception);
+}
