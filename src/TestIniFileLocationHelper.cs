@@ -12,6 +12,7 @@ namespace AlraLio.Utility {
 	/// written-output folder equals the settings folder.
 	/// </summary>
 	[TestFixture]
+	[Platform("Win")]
 	public class TestIniFileLocationHelper : MockTestClass {
 		
 		/// <summary>

@@ -37,7 +37,7 @@ namespace AlraLio.Utility.Calculators
 			r1 = 15.0;r2 = 349.0;
 			Assert.AreEqual(26.0, MathEx.FindSmallestCircleDifference(r1,r2),.01);
 			r1 = 177.0;r2 = 13.0;
-			Assert.AreEqual(176.0, MathEx.FindSmallestCircleDifference(r1,r2),.01);
+			Assert.AreEqual(164.0, MathEx.FindSmallestCircleDifference(r1,r2),.01);
 			r1 = 0.0;r2 = 360.0;
 			Assert.AreEqual(0.0, MathEx.FindSmallestCircleDifference(r1,r2),.01);
 		}
@@ -61,18 +61,18 @@ namespace AlraLio.Utility.Calculators
 			r1 = 0.0; r2 = 360.0;
 			Assert.AreEqual(0.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 15.0; r2 = 357.0;
-			Assert.AreEqual(18.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
-			r1 = 357.0;  r2 = 15.0;
 			Assert.AreEqual(-18.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			r1 = 357.0;  r2 = 15.0;
+			Assert.AreEqual(18.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			// 15 against 349 folds to 26 and is negative because 15 < 349.
 			r1 = 15.0;r2 = 349.0;
 			Assert.AreEqual(-26.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 349.0;r2 = 15.0;
 			Assert.AreEqual(26.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 177.0;r2 = 13.0;
-			Assert.AreEqual(-176.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			Assert.AreEqual(164.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 13.0;r2 = 177.0;
-			Assert.AreEqual(+176.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			Assert.AreEqual(-164.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 0.0;r2 = 360.0;
 			Assert.AreEqual(0.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 		}
@@ -81,7 +81,7 @@ namespace AlraLio.Utility.Calculators
 		public void TestFindSmallestCircleDifferenceSigned2()
 		{
 			double r1 = 0.0, r2 = 180.0;
-			Assert.AreEqual(180.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			Assert.AreEqual(-180.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 		}
 	}
 }

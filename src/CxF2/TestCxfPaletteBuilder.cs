@@ -3,7 +3,6 @@ using Rhino.Mocks;
 using AlraLio.ColorEnumerations;
 using AlraLio.Utility.Application;
 using AlraLio.Utility.Cxf;
-using AlraLio.Utility.DataSerialization;
 using AlraLio.Utility.Rhino;
 using Assert=NUnit.Framework.Assert;
 

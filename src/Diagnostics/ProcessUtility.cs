@@ -27,14 +27,14 @@ namespace AlraLio.Utility.Diagnostics
 
             public void Start()
             {
-                Application.Idle += Application_Idle;
+                System.Windows.Forms.Application.Idle += Application_Idle;
             }
 
             private void Application_Idle(object sender, EventArgs e)
             {
                 // Unsubscribing first means the document is opened only once, on the first idle
                 // event.
-                Application.Idle -= Application_Idle;
+                System.Windows.Forms.Application.Idle -= Application_Idle;
                 //
                 // Use PInvoke to open the specified document using the
                 // registered application for that type of document. The

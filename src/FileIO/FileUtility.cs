@@ -176,6 +176,7 @@ namespace AlraLio.Utility.FileIO
         }
 
         [Test]
+        [Platform("Win")]
         public void test_CombinePath()
         {
             Assert.AreEqual("hello\\test.txt", _target.CombinePath("hello", "test.txt"));
