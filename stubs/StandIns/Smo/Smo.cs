@@ -548,8 +548,18 @@ namespace Microsoft.SqlServer.Management.Smo
             return server.Databases.FirstOrDefault(d => d.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// A path as the caller wrote it, with '\' turned into this machine's separator.
+        /// </summary>
+        protected static string LocalPath(string path)
+        {
+            return Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
+        }
+
         protected void Copy(string source, string target)
         {
+            source = LocalPath(source);
+            target = LocalPath(target);
             byte[] data = System.IO.File.ReadAllBytes(source);
             int step = PercentCompleteNotification > 0 && PercentCompleteNotification <= 100 ? PercentCompleteNotification : 100;
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(target)));
@@ -630,7 +640,7 @@ namespace Microsoft.SqlServer.Management.Smo
         /// </summary>
         public void SqlRestore(Server server)
         {
-            if (Devices.Count == 0 || !System.IO.File.Exists(Devices[0].Name))
+            if (Devices.Count == 0 || !System.IO.File.Exists(LocalPath(Devices[0].Name)))
             {
                 throw new FailedOperationException("Restore failed: the backup device was not found.");
             }
