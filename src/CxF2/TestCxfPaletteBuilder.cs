@@ -287,5 +287,36 @@ namespace AlraLio.Utility.CxF2
 						                	Assert.AreEqual(430, spectralColorSpaceType.get_ReflectancePoint((uint)3).Wavelength);
 						                });
 				}
+
+				[Test]
+				public void TestWriteThenRead()
+				{
+						var refls = new double[31];
+						for (int i = 0; i < refls.Length; i++)
+						{
+								refls[i] = 20 + i;
+						}
+						var palette = CreateTestPalette(new[] {
+								new CxfSample("Spectral", refls, ECalSpaceType.SpectralCIExyz, EIllumObs.Observer2Degree, DeviceMeasurementCondition.M0),
+								new CxfSample("Lab", 68.99, 26.63, -2.66, ECalSpaceType.SpectralCIExyz, EIllumObs.Observer2Degree, DeviceMeasurementCondition.M0)});
+						string fileName = System.IO.Path.GetTempFileName();
+
+						SetUpWriteHeaderExpectations();
+						m_promptForUnknownCalStandardMock.Initialize();
+						Expect.Call(m_promptForUnknownCalStandardMock.PromptForColor("Spectral")).Return(ECalSpaceType.SpectralCIELab);
+						Expect.Call(m_promptForUnknownCalStandardMock.PromptForColor("Lab")).Return(ECalSpaceType.SpectralCIELab);
+
+						ReplayAndVerify(delegate
+						{
+								_cxfPaletteBuilder.Write(palette, fileName);
+								var samples = _cxfPaletteBuilder.Read(fileName, "Read back")[0].Samples;
+								System.IO.File.Delete(fileName);
+
+								Assert.AreEqual("Spectral", samples[0].SampleName);
+								Assert.That(samples[0].ReflValues, Is.EqualTo(refls).Within(1e-9));
+								Assert.AreEqual("Lab", samples[1].SampleName);
+								Assert.AreEqual(new[] { 68.99, 26.63, -2.66 }, new[] { samples[1].LabL, samples[1].LabA, samples[1].LabB });
+						});
+				}
 	}
 }

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Reflection;
+using NUnit.Framework;
+using AlraLio.ColorEnumerations;
+using AlraLio.Utility.Application;
+using AlraLio.Utility.CxF2;
+using AlraLio.Utility.Cxf;
+using com.colorexchangeformat.v3;
+
+namespace AlraLio.Utility.CxF3
+{
+	/// <summary>
+	/// Reads TestData\cxf3_test.cxf, a 45/0 UV-cut spectrum from 380 nm beside a Lab value, and a
+	/// 0/45 polarized Lab value with no calibration standard; and writes a palette.
+	/// </summary>
+	[TestFixture]
+	public class TestCxf3PaletteBuilder
+	{
+		private const string TestFile = @"..\..\TestData\cxf3_test.cxf";
+
+		/// <summary>
+		/// Answers GMDI for every colour it is asked about, and counts the questions.
+		/// </summary>
+		private class Prompt : IPromptForUnknownCalStandard
+		{
+			public int Asked;
+
+			public void Initialize()
+			{
+			}
+
+			public ECalSpaceType PromptForColor(string colorName)
+			{
+				Asked++;
+				return ECalSpaceType.GmdiCalSpace;
+			}
+		}
+
+		[Test]
+		public void TestRead()
+		{
+			Prompt prompt = new Prompt();
+			Cxf3PaletteBuilder builder = new Cxf3PaletteBuilder(new ApplicationInformation(GetType()), prompt);
+
+			foreach (CxfPalette[] palettes in new[] { builder.Read(TestFile, "Lib"), builder.ReadString(System.IO.File.ReadAllText(TestFile), "Lib") })
+			{
+				Assert.AreEqual(1, palettes.Length);
+				CxfSample cyan = palettes[0].Samples[0];
+				Assert.AreEqual("Cyan", cyan.SampleName);
+				Assert.IsTrue(cyan.HasReflValues);
+				Assert.AreEqual(31, cyan.ReflValues.Length);
+				Assert.AreEqual(12.0, cyan.ReflValues[0], 1e-9);
+				Assert.AreEqual(42.0, cyan.ReflValues[30], 1e-9);
+				Assert.AreEqual(ECalSpaceType.XrgaCalSpace, cyan.CalSpaceType);
+				Assert.AreEqual(EIllumObs.IlluminantD50_2Deg, cyan.IllumObs);
+				Assert.AreEqual(DeviceMeasurementCondition.UVFilter, cyan.MeasurementCondition);
+
+				CxfSample magenta = palettes[0].Samples[1];
+				Assert.AreEqual("Magenta", magenta.SampleName);
+				Assert.IsTrue(magenta.HasLabValues);
+				Assert.AreEqual(new[] { 48.5, 74.1, -3.2 }, new[] { magenta.LabL, magenta.LabA, magenta.LabB });
+				Assert.AreEqual(ECalSpaceType.GmdiCalSpace, magenta.CalSpaceType);
+				Assert.AreEqual(EIllumObs.IlluminantD65_10Deg, magenta.IllumObs);
+				Assert.AreEqual(DeviceMeasurementCondition.Pol, magenta.MeasurementCondition);
+			}
+			Assert.AreEqual(2, prompt.Asked);
+
+			Assert.AreEqual(0, builder.ReadString("<CxF><SampleSet /></CxF>", "Lib").Length);
+			Assert.AreEqual(0, builder.Read(@"..\..\TestData\refl_test.cxf", "Lib").Length);
+		}
+
+		[Test]
+		public void TestWrite()
+		{
+			AssemblyName name = new AssemblyName("Our app");
+			name.Version = new Version(2, 5);
+			Cxf3PaletteBuilder builder = new Cxf3PaletteBuilder(new ApplicationInformation(name));
+			double[] refls = new double[31];
+			refls[0] = 45.123456;
+			CxfPalette palette = new CxfPalette("My Palette", new[] {
+				new CxfSample("Spectral", refls, ECalSpaceType.XrgaCalSpace, EIllumObs.IlluminantD50_2Deg, DeviceMeasurementCondition.D),
+				new CxfSample("Lab", 50.12345, 1, 2, ECalSpaceType.XrgaCalSpace, EIllumObs.IlluminantD50_2Deg, DeviceMeasurementCondition.NonFL),
+				new CxfSample("UV", refls, ECalSpaceType.XrdiCalSpace, EIllumObs.IlluminantD65_10Deg, DeviceMeasurementCondition.AnalysisUV)});
+			string fileName = Path.GetTempFileName();
+
+			builder.Write(palette, fileName);
+
+			using (CxF cxf = new CxF())
+			{
+				Assert.AreEqual(elmx_error.elmx_no_error, cxf.loadFile(fileName));
+				System.IO.File.Delete(fileName);
+				Assert.AreEqual("Our app 2.5", cxf.FileInformation.Creator);
+				Assert.AreEqual("Target library export", cxf.FileInformation.Comment);
+				Assert.AreEqual(3, cxf.Resources.ObjectCollection.size_Object());
+				ReflectanceSpectrum spectrum = cxf.Resources.ObjectCollection.get_Object(0).ColorValues.get_inner_ColorValues(0).ReflectanceSpectrum;
+				Assert.AreEqual(31, spectrum.size_ReflectanceSpectrum());
+				Assert.AreEqual(0.45123, spectrum.get_ReflectanceSpectrum(0));
+				Assert.AreEqual(50.123, cxf.Resources.ObjectCollection.get_Object(1).ColorValues.get_inner_ColorValues(0).ColorCIELab.L);
+
+				ColorSpecification uv = cxf.Resources.ColorSpecificationCollection.get_ColorSpecification(2);
+				Assert.AreEqual(spectrum.ColorSpecification, cxf.Resources.ColorSpecificationCollection.get_ColorSpecification(0).Id);
+				Assert.AreEqual("XRDI", uv.MeasurementSpec.CalibrationStandard);
+				Assert.IsTrue(uv.MeasurementSpec.Device.DevicePolarization);
+				Assert.AreEqual(DeviceFilterType.Eenum_DeviceFilterType.UVInStd, uv.MeasurementSpec.Device.DeviceFilter.getenum_DeviceFilterType());
+				Assert.AreEqual(Observer.Eenum_Observer.eenum_O10, uv.TristimulusSpec.Observer.getenum_Observer());
+			}
+		}
+	}
+}
