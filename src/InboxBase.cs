@@ -111,7 +111,7 @@ namespace AlraLio.Utility
         {
             // A new DirectoryInfo is built before Create, so the deleted folder is recreated
             // instead of relying on the cached state of the old one.
-            if (m_dir.Exists == false)
+            if (!Directory.Exists(m_dir.FullName))
             {
                 m_dir = new DirectoryInfo(m_dir.FullName);
                 m_dir.Create();

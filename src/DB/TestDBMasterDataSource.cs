@@ -96,5 +96,19 @@ namespace AlraLio.Utility.DB
 				opened.Close();
 			}
 		}
+
+		[Test]
+		public void TestSqlServerService()
+		{
+			SqlServerService defaultInstance = new SqlServerService("MSSQLSERVER");
+			Assert.IsFalse(defaultInstance.IsNamedInstance);
+			Assert.AreEqual("", defaultInstance.InstanceName);
+			Assert.AreEqual("SQL Server", defaultInstance.ToString());
+			SqlServerService named = new SqlServerService("MSSQL$ATSII");
+			Assert.IsTrue(named.IsNamedInstance);
+			Assert.AreEqual("SQL Server - ATSII", named.ToString());
+			ApplicationException refused = Assert.Throws<ApplicationException>(() => new SqlServerService("mssqlserver"));
+			Assert.AreEqual("Unsupported service name [mssqlserver]", refused.Message);
+		}
 	}
 }
