@@ -83,5 +83,22 @@ namespace AlraLio.Utility.Calculators
 			double r1 = 0.0, r2 = 180.0;
 			Assert.AreEqual(-180.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 		}
+
+		[Test]
+		public void TestRoundTruncateMinMax()
+		{
+			Assert.AreEqual(1.3, MathEx.Round(1.25, 1), 1e-9);
+			Assert.AreEqual(-1.2, MathEx.Round(-1.25, 1), 1e-9);
+			Assert.AreEqual(3.0, MathEx.Round(2.5, 0), 1e-9);
+			Assert.AreEqual(3.78, MathEx.Truncate(3.789, 2), 1e-9);
+			Assert.AreEqual(-1.2, MathEx.TruncateWithMultiplier(-1.27, 10), 1e-9);
+			Assert.Throws<System.ArgumentException>(() => MathEx.Round(1.0, -1));
+			Assert.Throws<System.ArgumentException>(() => MathEx.FindSmallestCircleDifference(-1.0, 10.0));
+			Assert.Throws<System.ArgumentException>(() => MathEx.FindSmallestCircleDifference(10.0, 361.0));
+			Assert.AreEqual(-2.0, MathEx.Min(new System.IComparable[] { 3.0, -2.0, 5.0 }));
+			Assert.AreEqual(5.0, MathEx.Max(new System.IComparable[] { 3.0, -2.0, 5.0 }));
+			Assert.IsNull(MathEx.Min(new System.IComparable[0]));
+			Assert.IsNull(MathEx.Max(null));
+		}
 	}
 }

@@ -118,6 +118,26 @@ namespace AlraLio.Utility.Capricorn
             Assert.AreEqual(99.99, calData.WhitePolarizedRefls[32]);
         }
 
+        [Test]
+        public void test_brokenFiles()
+        {
+            String path = CreateTempTestFile();
+            String text = File.ReadAllText(path);
+            XRCFileParser dut = new XRCFileParser();
+
+            File.WriteAllText(path, text.Replace("</WHITE_POL_DATA>", ""));
+            XRCFileParserException missing = Assert.Throws<XRCFileParserException>(() => dut.ParseCapricornCalTileFile(path));
+            Assert.AreEqual("File is missing white polarized data section.", missing.Message);
+
+            File.WriteAllText(path, text.Replace("55.55\n", "").Replace("55.55\r\n", ""));
+            XRCFileParserException count = Assert.Throws<XRCFileParserException>(() => dut.ParseCapricornCalTileFile(path));
+            Assert.AreEqual("Invalid number of reflectance values data section.", count.Message);
+
+            File.WriteAllText(path, text.Replace("<SERIAL_NUMBER>000450</SERIAL_NUMBER>", ""));
+            Assert.AreEqual(0, dut.ParseCapricornCalTileFile(path).CalPlaqueSerialNumber);
+            File.Delete(path);
+        }
+
         /// <summary>
         /// This creates a file in %temp% with a genuine data extract from
         /// a real calibration cal plaque file.
