@@ -210,7 +210,7 @@ namespace AlraLio.Utility.Database
           Login login = GetLogin(strLoginName);
           if (login == null)
           {
-             login = new Login(_sqlSMOServer, strLoginName);
+             login = _smoFactory.CreateNewLogin(_sqlSMOServer, strLoginName);
              login.DefaultDatabase = strDatabaseName;
              login.DenyWindowsLogin = false;
              login.LoginType = LoginType.WindowsUser;
@@ -246,7 +246,7 @@ namespace AlraLio.Utility.Database
           }
           if (user == null)
           {
-             user = new User(db, login.Name);
+             user = _smoFactory.CreateNewUser(db, login.Name);
              user.Login = login.Name;
              user.Create();
           }
