@@ -254,7 +254,7 @@ namespace StandIns.Binding
             {
                 return LoadResult.FileNotFound;
             }
-            catch (UnauthorizedAccessException)
+            catch (Exception e) when (e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
             {
                 return LoadResult.FileNotFound;
             }
