@@ -125,15 +125,18 @@ namespace AlraLio.Utility.Capricorn
             String text = File.ReadAllText(path);
             XRCFileParser dut = new XRCFileParser();
 
-            File.WriteAllText(path, text.Replace("</WHITE_POL_DATA>", ""));
-            XRCFileParserException missing = Assert.Throws<XRCFileParserException>(() => dut.ParseCapricornCalTileFile(path));
-            Assert.AreEqual("File is missing white polarized data section.", missing.Message);
+            foreach (string tag in new[] { "</WHITE_POL_DATA>", "<WHITE_POL_DATA>", "<WHITE_NP_DATA>" })
+            {
+                File.WriteAllText(path, text.Replace(tag, ""));
+                XRCFileParserException missing = Assert.Throws<XRCFileParserException>(() => dut.ParseCapricornCalTileFile(path));
+                Assert.AreEqual(tag.Contains("POL") ? "File is missing white polarized data section." : "File is missing white non polarized data section.", missing.Message);
+            }
 
             File.WriteAllText(path, text.Replace("55.55\n", "").Replace("55.55\r\n", ""));
             XRCFileParserException count = Assert.Throws<XRCFileParserException>(() => dut.ParseCapricornCalTileFile(path));
             Assert.AreEqual("Invalid number of reflectance values data section.", count.Message);
 
-            File.WriteAllText(path, text.Replace("<SERIAL_NUMBER>000450</SERIAL_NUMBER>", ""));
+            File.WriteAllText(path, text.Replace("<SERIAL_NUMBER>", ""));
             Assert.AreEqual(0, dut.ParseCapricornCalTileFile(path).CalPlaqueSerialNumber);
             File.Delete(path);
         }

@@ -33,11 +33,11 @@ namespace AlraLio.Utility.Capricorn
                 // match.
                 String xrcFileText = sr.ReadToEnd().ToLower(PARSE_CULTURE);   // warning, lower-casing enforcing some reliability here.
 
-                // 15 is the length of "<serial_number>", so this moves the start past the tag.
-                int startIndex = xrcFileText.IndexOf("<serial_number>") + 15;
+                // 15 is the length of "<serial_number>"; once the tag is found, the start moves past it.
+                int startIndex = xrcFileText.IndexOf("<serial_number>");
                 int endIndex = xrcFileText.IndexOf("</serial_number>");
-                // If the closing tag is missing, the serial number is 0 instead of an error.
-                if (startIndex < 0 || endIndex < 0 || endIndex < startIndex)
+                // If either tag is missing, the serial number is 0 instead of an error.
+                if (startIndex < 0 || endIndex < 0 || endIndex < (startIndex += 15))
                 {
                     calTileValues.CalPlaqueSerialNumber = 0;
                 }
@@ -48,17 +48,17 @@ namespace AlraLio.Utility.Capricorn
                     calTileValues.CalPlaqueSerialNumber = int.Parse(serialText, PARSE_CULTURE);
                 }
 
-                // 15 and 16 are the lengths of the two opening tags.
-                startIndex = xrcFileText.IndexOf("<white_np_data>") + 15;
+                // 15 and 16 are the lengths of the two opening tags, added once each tag is found.
+                startIndex = xrcFileText.IndexOf("<white_np_data>");
                 endIndex = xrcFileText.IndexOf("</white_np_data>");
-                int startIndexPolarized = xrcFileText.IndexOf("<white_pol_data>") + 16;
+                int startIndexPolarized = xrcFileText.IndexOf("<white_pol_data>");
                 int endIndexPolarized = xrcFileText.IndexOf("</white_pol_data>");
-                if (startIndex < 0 || endIndex < 0 || endIndex < startIndex)
+                if (startIndex < 0 || endIndex < 0 || endIndex < (startIndex += 15))
                 {
                     throw new XRCFileParserException("File is missing white non polarized data section.");
                 }
 
-                if (startIndexPolarized < 0 || endIndexPolarized < 0 || endIndexPolarized < startIndexPolarized)
+                if (startIndexPolarized < 0 || endIndexPolarized < 0 || endIndexPolarized < (startIndexPolarized += 16))
                 {
                     throw new XRCFileParserException("File is missing white polarized data section.");
                 }

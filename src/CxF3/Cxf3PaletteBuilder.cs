@@ -176,9 +176,7 @@ namespace AlraLio.Utility.CxF3
 				Device device = new Device();
 
                 DeviceIllumination.Eenum_DeviceIllumination illuminationType = GetCxFDeviceIllumination(uniqueColorSpec.MeasurementCondition);
-				// True means no polarizer: D and NonFL give false and AnalysisUV gives true, the
-				// reverse of the name.
-				bool isNotPolarization = GetCxFDevicePolarization(uniqueColorSpec.MeasurementCondition);
+				bool isPolarization = GetCxFDevicePolarization(uniqueColorSpec.MeasurementCondition);
 
                 DeviceIllumination deviceIllumination = new DeviceIllumination();
                 DeviceFilter deviceFilter = new DeviceFilter();
@@ -191,7 +189,7 @@ namespace AlraLio.Utility.CxF3
                 // for any condition other than D, NonFL or AnalysisUV.
                 if(illuminationType != DeviceIllumination.Eenum_DeviceIllumination.NONE)
                 {
-                    device.set_DevicePolarization(isNotPolarization);
+                    device.set_DevicePolarization(isPolarization);
                     AssertObjectIsValid(deviceIllumination.setenum_DeviceIllumination(illuminationType));
                     device.assign_DeviceIllumination(deviceIllumination);
                     AssertObjectIsValid(deviceFilter.setenum_DeviceFilterType(devicefilterType));
@@ -267,10 +265,10 @@ namespace AlraLio.Utility.CxF3
             switch (measurementCondition)
             {
             case DeviceMeasurementCondition.D:
-            case DeviceMeasurementCondition.NonFL:
-                return false;
-            case DeviceMeasurementCondition.AnalysisUV:
                 return true;
+            case DeviceMeasurementCondition.NonFL:
+            case DeviceMeasurementCondition.AnalysisUV:
+                return false;
             default:
                 throw new ApplicationException("invalid measurement condition: " + measurementCondition);
             }

@@ -342,8 +342,8 @@ namespace AlraLio.Utility.CxF3
 			DeviceMeasurementCondition deviceMeasurementCondition = GetMeasurementConditionForColorSpecification( measurementSpec );
 
 
-			// default to 10nm
-			short increment = 10;
+			// the color specification's increment when it has one, else 10nm
+			short increment = (measurementSpec != null && measurementSpec.WavelengthRangeValue != null) ? measurementSpec.WavelengthRangeValue.Increment : (short)10;
 			// derive the start WL just like it says in the spec.
 			// if the wavelength range was not set for the reflectance spectrum, then use the color specification,
 			// if the color specification doesn't have the wavelength range,
@@ -356,7 +356,6 @@ namespace AlraLio.Utility.CxF3
 			else if ( measurementSpec != null && measurementSpec.WavelengthRangeValue != null)
 			{
 				startWL = measurementSpec.WavelengthRangeValue.StartWL;
-				increment = measurementSpec.WavelengthRangeValue.Increment;
 			}
 			else
 			{
@@ -377,21 +376,17 @@ namespace AlraLio.Utility.CxF3
 			double[] dataArray = new double[31];
 
 			uint cxfspec_index = startWL;
-			uint data_index = 0;
 			// Example: start 380, step 10, 36 values; the first two (380, 390) are skipped, the
 			// next 31 fill the array, and 710 onward is ignored.
 			for (uint reflect_index = 0; reflect_index < reflectanceDataSize; reflect_index++)
 			{
 				// account for wavelengths below 400 nm or above 700 nm
-				if (cxfspec_index >= 400 && cxfspec_index <= 700 && data_index < 31)
+				if (cxfspec_index >= 400 && cxfspec_index <= 700 && (cxfspec_index - 400) % 10 == 0)
 				{
-					// copy back to the array
-					dataArray[data_index] = Math.Round((cxfReflectanceSpectrum.get_ReflectanceSpectrum(reflect_index) * 100.0d), 5);
-					data_index++;
+					// copy back to the array, in the slot of its wavelength
+					dataArray[(cxfspec_index - 400) / 10] = Math.Round((cxfReflectanceSpectrum.get_ReflectanceSpectrum(reflect_index) * 100.0d), 5);
 				}
 				
-				// A 5 nm increment stores 400, 405, 410 and so on, so the 31 slots then span
-				// 400-550 nm.
 				cxfspec_index = (uint)(cxfspec_index + increment);
 			}
 

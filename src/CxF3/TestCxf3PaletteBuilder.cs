@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using NUnit.Framework;
 using AlraLio.ColorEnumerations;
@@ -11,8 +12,10 @@ using com.colorexchangeformat.v3;
 namespace AlraLio.Utility.CxF3
 {
 	/// <summary>
-	/// Reads TestData\cxf3_test.cxf, a 45/0 UV-cut spectrum from 380 nm beside a Lab value, and a
-	/// 0/45 polarized Lab value with no calibration standard; and writes a palette.
+	/// Reads TestData\cxf3_test.cxf, a 45/0 UV-cut spectrum from 380 nm beside a Lab value, a
+	/// 0/45 polarized Lab value with no calibration standard, and two 5 nm spectra, one starting
+	/// where its colour specification does and one at its own StartWL; and writes a palette and
+	/// reads it back.
 	/// </summary>
 	[TestFixture]
 	public class TestCxf3PaletteBuilder
@@ -63,6 +66,13 @@ namespace AlraLio.Utility.CxF3
 				Assert.AreEqual(ECalSpaceType.GmdiCalSpace, magenta.CalSpaceType);
 				Assert.AreEqual(EIllumObs.IlluminantD65_10Deg, magenta.IllumObs);
 				Assert.AreEqual(DeviceMeasurementCondition.Pol, magenta.MeasurementCondition);
+
+				Assert.AreEqual(4, palettes[0].Samples.Length);
+				for (int i = 0; i < 31; i++)
+				{
+					Assert.AreEqual(40.0 + i, palettes[0].Samples[2].ReflValues[i], 1e-9);
+					Assert.AreEqual(40.0 + i, palettes[0].Samples[3].ReflValues[i], 1e-9);
+				}
 			}
 			Assert.AreEqual(2, prompt.Asked);
 
@@ -77,6 +87,10 @@ namespace AlraLio.Utility.CxF3
 			name.Version = new Version(2, 5);
 			Cxf3PaletteBuilder builder = new Cxf3PaletteBuilder(new ApplicationInformation(name));
 			double[] refls = new double[31];
+			for (int i = 0; i < 31; i++)
+			{
+				refls[i] = 40 + i;
+			}
 			refls[0] = 45.123456;
 			CxfPalette palette = new CxfPalette("My Palette", new[] {
 				new CxfSample("Spectral", refls, ECalSpaceType.XrgaCalSpace, EIllumObs.IlluminantD50_2Deg, DeviceMeasurementCondition.D),
@@ -89,22 +103,22 @@ namespace AlraLio.Utility.CxF3
 			using (CxF cxf = new CxF())
 			{
 				Assert.AreEqual(elmx_error.elmx_no_error, cxf.loadFile(fileName));
-				System.IO.File.Delete(fileName);
 				Assert.AreEqual("Our app 2.5", cxf.FileInformation.Creator);
 				Assert.AreEqual("Target library export", cxf.FileInformation.Comment);
-				Assert.AreEqual(3, cxf.Resources.ObjectCollection.size_Object());
-				ReflectanceSpectrum spectrum = cxf.Resources.ObjectCollection.get_Object(0).ColorValues.get_inner_ColorValues(0).ReflectanceSpectrum;
-				Assert.AreEqual(31, spectrum.size_ReflectanceSpectrum());
-				Assert.AreEqual(0.45123, spectrum.get_ReflectanceSpectrum(0));
-				Assert.AreEqual(50.123, cxf.Resources.ObjectCollection.get_Object(1).ColorValues.get_inner_ColorValues(0).ColorCIELab.L);
-
-				ColorSpecification uv = cxf.Resources.ColorSpecificationCollection.get_ColorSpecification(2);
-				Assert.AreEqual(spectrum.ColorSpecification, cxf.Resources.ColorSpecificationCollection.get_ColorSpecification(0).Id);
-				Assert.AreEqual("XRDI", uv.MeasurementSpec.CalibrationStandard);
-				Assert.IsTrue(uv.MeasurementSpec.Device.DevicePolarization);
-				Assert.AreEqual(DeviceFilterType.Eenum_DeviceFilterType.UVInStd, uv.MeasurementSpec.Device.DeviceFilter.getenum_DeviceFilterType());
-				Assert.AreEqual(Observer.Eenum_Observer.eenum_O10, uv.TristimulusSpec.Observer.getenum_Observer());
 			}
+
+			foreach (CxfPalette[] palettes in new[] { builder.Read(fileName, "Lib"), builder.ReadString(System.IO.File.ReadAllText(fileName), "Lib") })
+			{
+				CxfSample[] samples = palettes[0].Samples;
+				Assert.AreEqual(new[] { "Spectral", "Lab", "UV" }, Array.ConvertAll(samples, sample => sample.SampleName));
+				Assert.AreEqual(45.123, samples[0].ReflValues[0], 1e-9);
+				Assert.AreEqual(refls.Skip(1), samples[2].ReflValues.Skip(1));
+				Assert.AreEqual(new[] { 50.123, 1, 2 }, new[] { samples[1].LabL, samples[1].LabA, samples[1].LabB });
+				Assert.AreEqual(new[] { ECalSpaceType.XrgaCalSpace, ECalSpaceType.XrgaCalSpace, ECalSpaceType.XrdiCalSpace }, Array.ConvertAll(samples, sample => sample.CalSpaceType));
+				Assert.AreEqual(EIllumObs.IlluminantD65_10Deg, samples[2].IllumObs);
+				Assert.AreEqual(new[] { DeviceMeasurementCondition.Pol, DeviceMeasurementCondition.UVFilter, DeviceMeasurementCondition.UV }, Array.ConvertAll(samples, sample => sample.MeasurementCondition));
+			}
+			System.IO.File.Delete(fileName);
 		}
 	}
 }

@@ -717,8 +717,9 @@ namespace com.colorexchangeformat.v3
             eenum_Unfiltered,
             eenum_UVCutFilter,
             Polarizer,
-            UVInStd,
-            UVCut,
+            // Two names for one filter each: UV included with no filter, and the UV-cut filter.
+            UVInStd = eenum_Unfiltered,
+            UVCut = eenum_UVCutFilter,
         }
     }
 
