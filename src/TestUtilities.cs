@@ -13,13 +13,12 @@ using AlraLio.Utility.Logging;
 namespace AlraLio.Utility
 {
 	/// <summary>
-	/// The helpers in the library's root: inbox, data folders, events, text, files by culture,
-	/// keyboard maps, the scan log and time.
+	/// Gives each test a fresh folder name under %temp%, not yet created, and deletes the folder
+	/// after the test.
 	/// </summary>
-	[TestFixture]
-	public class TestUtilities
+	public abstract class TempDirectoryTest
 	{
-		private string _tempDir;
+		protected string _tempDir;
 
 		[SetUp]
 		public void SetUp()
@@ -35,7 +34,15 @@ namespace AlraLio.Utility
 				Directory.Delete(_tempDir, true);
 			}
 		}
+	}
 
+	/// <summary>
+	/// The helpers in the library's root: inbox, data folders, events, text, files by culture,
+	/// keyboard maps, the scan log and time.
+	/// </summary>
+	[TestFixture]
+	public class TestUtilities : TempDirectoryTest
+	{
 		[Test]
 		public void TestGenericInbox()
 		{

@@ -5,25 +5,8 @@ using NUnit.Framework;
 namespace AlraLio.Utility.FileIO
 {
 	[TestFixture]
-	public class TestFileIO
+	public class TestFileIO : TempDirectoryTest
 	{
-		private string _tempDir;
-
-		[SetUp]
-		public void SetUp()
-		{
-			_tempDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		}
-
-		[TearDown]
-		public void TearDown()
-		{
-			if (Directory.Exists(_tempDir))
-			{
-				Directory.Delete(_tempDir, true);
-			}
-		}
-
 		[Test]
 		public void TestFile()
 		{
