@@ -99,15 +99,17 @@ namespace AlraLio.Utility.DB
 		}
 		
 		public virtual void DeleteRemoteFile(string strRemoteFilename) {
-			// Enabling, running and disabling are not in a try block, so if del fails, xp_cmdshell
-			// stays enabled.
+			// xp_cmdshell is disabled again even when del fails.
 			EnableXPCmdShellInSQLServer();
 			// Double quotes are stripped so the name cannot break out of the quoted del argument,
 			// and single quotes are doubled for the SQL literal; null becomes an empty name.
 			string strSafeFilename = (strRemoteFilename ?? "").Replace("\"", "").Replace("'", "''");
 			SqlCommand cmd = new SqlCommand("exec master..xp_cmdshell 'del \"" + strSafeFilename + "\"'", m_connection);
-			cmd.ExecuteNonQuery();
-			DisableXPCmdShellInSQLServer();
+			try {
+				cmd.ExecuteNonQuery();
+			} finally {
+				DisableXPCmdShellInSQLServer();
+			}
 		}
 		
 		private void EnableXPCmdShellInSQLServer() {

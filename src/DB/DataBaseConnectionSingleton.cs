@@ -33,7 +33,10 @@ namespace AlraLio.Utility.DB
 		public static SqlConnection Init(string strConnectionString) {
 			try
 			{
-				// The new connection replaces any previous one without closing it.
+				// The new connection replaces any previous one, which is closed first.
+				if (g_Connection != null) {
+					g_Connection.Close();
+				}
 				g_Connection = new SqlConnection(strConnectionString);
 				g_Connection.Open();
 				return g_Connection;

@@ -33,9 +33,9 @@ namespace AlraLio.Utility.DB
 			m_strDefaultDatabaseName = strDefaultDatabaseName;
 		}
 		
-		public void DoDatabaseBackup(string strBackupFilename)
+		public void DoDatabaseBackup(string strBackupFilenamePrefix)
 		{
-			DoDatabaseBackup(m_strDefaultDatabaseName, strBackupFilename);
+			DoDatabaseBackup(m_strDefaultDatabaseName, GetBackupFilename(strBackupFilenamePrefix));
 		}
 		
 		public void DoDatabaseBackup(string strDatabaseName, string strBackupFilename)

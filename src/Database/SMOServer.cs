@@ -148,7 +148,8 @@ namespace AlraLio.Utility.Database
 
       public virtual void Connect(string serverName, string instanceName)
       {
-         Connect(serverName + @"\" + instanceName);
+         // No instance name means the default instance, reached by the server name alone.
+         Connect(string.IsNullOrEmpty(instanceName) ? serverName : serverName + @"\" + instanceName);
       }
 
       /// <summary>

@@ -78,6 +78,12 @@ namespace AlraLio.Utility.Database
 			Assert.AreEqual("Colors", server.GetDatabaseAndDataFileNameList("Col")[0].GetDatabaseName());
 			server.Disconnect();
 			Assert.IsFalse(server.IsConnected());
+
+			// The service of the default instance connects to the server by its name alone.
+			Directory.CreateDirectory(Path.Combine(_root, "MSSQLSERVER"));
+			SMOServer defaultServer = new SMOServer();
+			defaultServer.Connect(SMOServer.LOCAL_STRING, new SqlServerService("MSSQLSERVER"));
+			Assert.AreEqual(Path.Combine(_root, "MSSQLSERVER"), defaultServer.GetRootDirectory());
 		}
 
 		[Test]
@@ -90,7 +96,7 @@ namespace AlraLio.Utility.Database
 				DatabaseBackupProcessor processor = new DatabaseBackupProcessor(new SMOServer(_model), new DBMasterDataSource(connection), Instance, "ATSII");
 				string backupFile = Path.Combine(_instanceFolder, "BACKUP", "nightly.bak");
 
-				processor.DoDatabaseBackup(processor.GetBackupFilename("nightly"));
+				processor.DoDatabaseBackup("nightly");
 				Assert.IsTrue(System.IO.File.Exists(backupFile));
 				Assert.AreEqual(100, _progress[_progress.Count - 1]);
 

@@ -43,9 +43,9 @@ namespace Microsoft.SqlServer.Management.Common
                 {
                     throw new ConnectionFailureException(string.Format("The server [{0}] was not found or was not accessible.", parts[0]));
                 }
-                string instance = parts.Length > 1 && parts[1].Length > 0 ? parts[1] : Smo.SmoApplication.DefaultInstance;
+                string instance = parts.Length > 1 ? parts[1] : Smo.SmoApplication.DefaultInstance;
                 string folder = Path.Combine(Smo.SmoApplication.Root ?? "", instance);
-                if (Smo.SmoApplication.Root == null || !Directory.Exists(folder))
+                if (Smo.SmoApplication.Root == null || instance.Length == 0 || !Directory.Exists(folder))
                 {
                     throw new ConnectionFailureException(string.Format("The instance [{0}] was not found on this machine.", ServerInstance));
                 }
