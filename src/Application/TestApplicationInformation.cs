@@ -12,13 +12,15 @@ namespace AlraLio.Utility.Application
     public class TestApplicationInformation
     {
         /// <summary>
-        /// Deletes ServicePackNumber.txt from the working directory; File.Delete does nothing if
-        /// the file is absent.
+        /// Deletes ServicePackNumber.txt from the working directory and from the temporary
+        /// directory that TestServicePack writes it to; File.Delete does nothing if the file is
+        /// absent.
         /// </summary>
         [TearDown]
         public void TearDown()
         {
             File.Delete(ApplicationInformation.SERVICE_PACK_NUMBER_FILE);
+            File.Delete(Path.Combine(Path.GetTempPath(), ApplicationInformation.SERVICE_PACK_NUMBER_FILE));
         }
 
         [Test]

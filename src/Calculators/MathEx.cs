@@ -82,8 +82,9 @@ namespace AlraLio.Utility.Calculators
 		{
 			double result = FindSmallestCircleDifference(d1, d2);
 
-			// Negative when d1 < d2: (3, 6) gives -3 and (6, 3) gives +3.
-			if (d1 < d2)
+			// Negative when d1 lies behind d2 on the short arc: (3, 6) gives -3 and (6, 3) gives +3,
+			// while (15, 357), whose short arc passes 0, gives +18.
+			if ((d1 < d2) != (Math.Abs(d1 - d2) > 180.0))
 			{
 				result *= -1.0;
 			}

@@ -43,7 +43,8 @@ namespace AlraLio.Utility.Calculators
 		}
 
         /// <summary>
-        /// The sign is negative when the first argument is smaller: (3, 6) gives -3.
+        /// The sign is negative when the first argument lies behind the second on the short arc:
+        /// (3, 6) gives -3 and (15, 357) gives +18.
         /// </summary>
         [Test]
 		public void TestFindSmallestCircleDifferenceSigned()
@@ -54,21 +55,23 @@ namespace AlraLio.Utility.Calculators
 			r1 = 3.0; r2 = 20.0;
 			Assert.AreEqual(-17.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			Assert.AreEqual(+17.0, MathEx.FindSmallestCircleDifferenceSigned(r2,r1),.01);
+			// 3 against 190 takes the short arc through 0, so 3 lies 173 ahead of 190.
 			r1 = 3.0; r2 = 190.0;
-			Assert.AreEqual(-173.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
-			Assert.AreEqual(+173.0, MathEx.FindSmallestCircleDifferenceSigned(r2,r1),.01);
+			Assert.AreEqual(+173.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			Assert.AreEqual(-173.0, MathEx.FindSmallestCircleDifferenceSigned(r2,r1),.01);
 
 			r1 = 0.0; r2 = 360.0;
 			Assert.AreEqual(0.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 15.0; r2 = 357.0;
-			Assert.AreEqual(-18.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
-			r1 = 357.0;  r2 = 15.0;
 			Assert.AreEqual(18.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
-			// 15 against 349 folds to 26 and is negative because 15 < 349.
+			r1 = 357.0;  r2 = 15.0;
+			Assert.AreEqual(-18.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			// 15 against 349 folds to 26 and is positive because the short arc from 349 to 15
+			// passes 0.
 			r1 = 15.0;r2 = 349.0;
-			Assert.AreEqual(-26.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
-			r1 = 349.0;r2 = 15.0;
 			Assert.AreEqual(26.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
+			r1 = 349.0;r2 = 15.0;
+			Assert.AreEqual(-26.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 177.0;r2 = 13.0;
 			Assert.AreEqual(164.0, MathEx.FindSmallestCircleDifferenceSigned(r1,r2),.01);
 			r1 = 13.0;r2 = 177.0;

@@ -154,7 +154,7 @@ namespace AlraLio.Utility.Collections
 			Set s1 = obj as Set;
 			if (s1 == null)
 			{
-				throw new ArgumentException("Invalid object, not a Set");
+				return false;
 			}
 
 			if (s1.Count != Count)

@@ -56,6 +56,8 @@ namespace AlraLio.Utility.Collections
 			Assert.AreEqual(new[] { 1, 3 }, (odd & small).ToArray(typeof(int)));
 			Assert.AreEqual(new[] { 5 }, (odd - small).ToArray(typeof(int)));
 			Assert.IsTrue(new Set(new[] { 5, 3, 1 }).Equals(odd));
+			// A set in a list searched for something else is simply not equal to it.
+			Assert.IsFalse(new System.Collections.ArrayList { odd }.Contains("odd"));
 			Assert.AreEqual(new Set(new[] { 5, 3, 1 }).GetHashCode(), odd.GetHashCode());
 			Assert.Throws<ArgumentNullException>(() => { Set none = odd | null; });
 		}

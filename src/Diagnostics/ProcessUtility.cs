@@ -106,7 +106,8 @@ namespace AlraLio.Utility.Diagnostics
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            Process.Start(startInfo);
+            // Disposing releases the handle only; the process runs on.
+            Process.Start(startInfo).Dispose();
         }
 
         public virtual void SetForegroundWindow(Process process)

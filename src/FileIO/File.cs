@@ -38,14 +38,22 @@ namespace AlraLio.Utility.FileIO
             try
             {
                string tempFileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), strValidate);
+               // A file of that name already there is neither emptied nor deleted.
+               bool bExists = System.IO.File.Exists(tempFileName);
                // Close releases the handle so the file can be deleted right after.
-               System.IO.File.Create(tempFileName).Close();
+               if (!bExists)
+               {
+                  System.IO.File.Create(tempFileName).Close();
+               }
                bValid = true;
 
                try
                {
                   // A failed cleanup does not change the result.
-                  System.IO.File.Delete(tempFileName);
+                  if (!bExists)
+                  {
+                     System.IO.File.Delete(tempFileName);
+                  }
                }
                catch
                {}                  

@@ -22,6 +22,13 @@ namespace AlraLio.Utility.FileIO
 			Assert.Throws<ArgumentException>(() => File.ConvertToValidFilename(""));
 			Assert.IsTrue(File.CheckAndTestFileCreation(Path.GetRandomFileName()));
 			Assert.IsFalse(File.CheckAndTestFileCreation("a:b"));
+			// A file of that name already in the application data folder is left as it was.
+			string name = Path.GetRandomFileName();
+			string existing = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), name);
+			System.IO.File.WriteAllText(existing, "user data");
+			Assert.IsTrue(File.CheckAndTestFileCreation(name));
+			Assert.AreEqual("user data", System.IO.File.ReadAllText(existing));
+			System.IO.File.Delete(existing);
 			Assert.IsTrue(new FileValidator().ContainsIllegalCharacters("a|b"));
 			Assert.IsFalse(new FileValidator().ContainsIllegalCharacters("a b.txt"));
 		}
