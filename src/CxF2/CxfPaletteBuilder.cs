@@ -72,9 +72,12 @@ namespace AlraLio.Utility.CxF2
                     for (uint i = 0; i < color.size_ColorSpace(); ++i)
                     {
                         var colorSpace = color.get_ColorSpace(i);
-                        // Dictionary.Add throws ArgumentException if one color lists the same
-                        // color space kind twice, and that aborts the whole read.
-                        colors.Add(colorSpace.getchosen(), colorSpace);
+                        // When one color lists the same color space kind twice, as for two
+                        // measurement conditions, the first is kept.
+                        if (!colors.ContainsKey(colorSpace.getchosen()))
+                        {
+                            colors.Add(colorSpace.getchosen(), colorSpace);
+                        }
                     }
 
                     // Spectral data wins over Lab when a color carries both, and any other color
@@ -84,27 +87,23 @@ namespace AlraLio.Utility.CxF2
                         com.colorexchangeformat.v2.ColorSpaceSpectralType spectralVals = colors[com.colorexchangeformat.v2.sg_ColorSpace.elmx_chosen.CS_elm_ColorSpaceSpectral].ColorSpaceSpectral;
 
                         uint nReflValues = spectralVals.size_ReflectancePoint();
-                        int reflInx = 0;
                         // The array holds 31 entries, one per 10 nm step from 400 through 700 nm,
                         // matching the wavelengths that Write gives to each index.
                         double[] reflValues = new double[31];
                         for (uint csInx = 0; csInx < nReflValues; ++csInx)
                         {
                             com.colorexchangeformat.v2.ReflectancePointType reflPoint = spectralVals.get_ReflectancePoint(csInx);
-                            // Only points from DEFAULT_STARTING_WAVELENGTH (400) to 700 inclusive
-                            // are kept, and they are packed in file order regardless of their
-                            // actual wavelengths. At a 10 nm step that is 31 points, which matches
-                            // the array size. A file with more than 31 in-range points overflows
-                            // the array and throws IndexOutOfRangeException. Missing points leave
-                            // zeros at the end.
-                            if (reflPoint.Wavelength < DEFAULT_STARTING_WAVELENGTH || reflPoint.Wavelength > 700)
+                            // Only points from DEFAULT_STARTING_WAVELENGTH (400) to 700 inclusive on
+                            // the 10 nm grid are kept, each in the slot of its wavelength, so a 5 nm
+                            // step gives every other point. Missing points leave zeros.
+                            if (reflPoint.Wavelength < DEFAULT_STARTING_WAVELENGTH || reflPoint.Wavelength > 700 || (reflPoint.Wavelength - DEFAULT_STARTING_WAVELENGTH) % DEFAULT_DELTA_WAVELENGTH != 0)
                             {
                                 continue;
                             }
                             // Each in-range reflectance is multiplied by REFL_SCALE, so 0.5 read
                             // from the file is stored as 50. Write divides by the same factor, so
                             // a file read and written back keeps its scale.
-                            reflValues[reflInx++] = (double)reflPoint.ReflectancePointType * REFL_SCALE;
+                            reflValues[(reflPoint.Wavelength - DEFAULT_STARTING_WAVELENGTH) / DEFAULT_DELTA_WAVELENGTH] = (double)reflPoint.ReflectancePointType * REFL_SCALE;
                         }
 
                         // The prompt is asked once per color. A NONE answer drops that color from
@@ -216,19 +215,27 @@ namespace AlraLio.Utility.CxF2
         /// <remarks>The returned CxF doc needs to be disposed when it is no longer used.</remarks>
         public virtual com.colorexchangeformat.v2.CxF ConvertFromPalette(CxfPalette palette)
         {
-            // The document returned from here belongs to the caller, who must dispose it.
+            // The document returned from here belongs to the caller, who must dispose it; when
+            // building fails, it is disposed here.
             com.colorexchangeformat.v2.CxF cxfDoc = CreateStandardCxfDoc();
+            try
+            {
+                AssertNoLmxError(cxfDoc.append_Palette());
+                com.colorexchangeformat.v2.PaletteType cxfPalette = cxfDoc.back_Palette();
 
-            AssertNoLmxError(cxfDoc.append_Palette());
-            com.colorexchangeformat.v2.PaletteType cxfPalette = cxfDoc.back_Palette();
+                // This must run before the samples are converted, because the color set name is copied
+                // from the palette name set here.
+                ConvertPaletteToCxfPaletteType(palette, cxfPalette);
+                    ConvertSamplesToCxfPatches(palette.Samples, cxfPalette);
 
-            // This must run before the samples are converted, because the color set name is copied
-            // from the palette name set here.
-            ConvertPaletteToCxfPaletteType(palette, cxfPalette);
-                ConvertSamplesToCxfPatches(palette.Samples, cxfPalette);
-
-            AssertObjectIsValid(cxfPalette.is_occurs_ok());
-            AssertObjectIsValid(cxfDoc.is_occurs_ok());
+                AssertObjectIsValid(cxfPalette.is_occurs_ok());
+                AssertObjectIsValid(cxfDoc.is_occurs_ok());
+            }
+            catch
+            {
+                cxfDoc.Dispose();
+                throw;
+            }
 
             return cxfDoc;
         }
@@ -275,9 +282,9 @@ namespace AlraLio.Utility.CxF2
             }
             else
             {
-                // Minutes are cast to uint, and for negative offsets TimeSpan.Minutes is negative
-                // or zero. For example, -3:30 gives Hours -3 and Minutes -30.
-                cxfDate.set_offset(timeZoneOffset.Hours, (uint)timeZoneOffset.Minutes);
+                // The sign is carried by the hours alone: for negative offsets TimeSpan.Minutes is
+                // negative or zero, so -3:30 gives Hours -3 and Minutes 30.
+                cxfDate.set_offset(timeZoneOffset.Hours, (uint)Math.Abs(timeZoneOffset.Minutes));
             }
 
             return cxfDate;
@@ -328,8 +335,8 @@ namespace AlraLio.Utility.CxF2
                 else
                 {
                     // This throws partway through building, leaving the document with the colors
-                    // appended so far. The caller never receives that partial document, and since
-                    // it is not disposed here, cleanup is left to the library.
+                    // appended so far. The caller never receives that partial document;
+                    // ConvertFromPalette disposes it.
                     throw new ApplicationException("Template colors have to have either reflectances or Lab values specified.");
                 }
                 AssertObjectIsValid(color.is_occurs_ok());

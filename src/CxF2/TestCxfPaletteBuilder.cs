@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Xml.Linq;
 using NUnit.Framework;
 using Rhino.Mocks;
 using AlraLio.ColorEnumerations;
@@ -286,6 +288,43 @@ namespace AlraLio.Utility.CxF2
 						                	Assert.AreEqual(0.08, spectralColorSpaceType.get_ReflectancePoint((uint)3).ReflectancePointType);
 						                	Assert.AreEqual(430, spectralColorSpaceType.get_ReflectancePoint((uint)3).Wavelength);
 						                });
+				}
+
+				[Test]
+				public void TestReadWavelengthSteps()
+				{
+						XNamespace cxf = "http://colorexchangeformat.com/v2";
+						XDocument doc = XDocument.Load(@"..\..\TestData\cxf2_test.cxf");
+						XElement[] spectra = doc.Descendants(cxf + "ColorSpaceSpectral").ToArray();
+						// The first colour at 5 nm from 380 to 730 nm, the second at 20 nm from 420 nm;
+						// each reflectance is its wavelength in thousandths.
+						int[][] steps = { new[] { 380, 5 }, new[] { 420, 20 } };
+						for (int i = 0; i < 2; i++)
+						{
+								spectra[i].Elements(cxf + "ReflectancePoint").Remove();
+								for (int nm = steps[i][0]; nm <= 730; nm += steps[i][1])
+								{
+										spectra[i].Add(new XElement(cxf + "ReflectancePoint", new XAttribute("Wavelength", nm), new XAttribute("ReflectancePointType", nm / 1000.0)));
+								}
+						}
+						// The first colour carries a second spectral measurement too; the first one is read.
+						spectra[0].Parent.Parent.Add(new XElement(spectra[1].Parent));
+						string fileName = System.IO.Path.GetTempFileName();
+						doc.Save(fileName);
+
+						m_promptForUnknownCalStandardMock.Initialize();
+						Expect.Call(m_promptForUnknownCalStandardMock.PromptForColor("Light Purplish Pink")).Return(ECalSpaceType.SpectralCIELab);
+						Expect.Call(m_promptForUnknownCalStandardMock.PromptForColor("Moderate Purplish Pink")).Return(ECalSpaceType.SpectralCIELab);
+
+						ReplayAndVerify(delegate
+						{
+								var samples = _cxfPaletteBuilder.Read(fileName, "Steps")[0].Samples;
+								System.IO.File.Delete(fileName);
+
+								// Each value sits in the slot of its wavelength, (nm - 400) / 10.
+								Assert.That(samples[0].ReflValues, Is.EqualTo(Enumerable.Range(0, 31).Select(i => 40.0 + i)).Within(1e-9));
+								Assert.That(samples[1].ReflValues, Is.EqualTo(Enumerable.Range(0, 31).Select(i => i > 0 && i % 2 == 0 ? 40.0 + i : 0)).Within(1e-9));
+						});
 				}
 
 				[Test]

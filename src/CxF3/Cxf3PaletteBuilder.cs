@@ -176,19 +176,17 @@ namespace AlraLio.Utility.CxF3
 				Device device = new Device();
 
                 DeviceIllumination.Eenum_DeviceIllumination illuminationType = GetCxFDeviceIllumination(uniqueColorSpec.MeasurementCondition);
-				bool isPolarization = GetCxFDevicePolarization(uniqueColorSpec.MeasurementCondition);
 
                 DeviceIllumination deviceIllumination = new DeviceIllumination();
                 DeviceFilter deviceFilter = new DeviceFilter();
 
-                DeviceFilterType.Eenum_DeviceFilterType devicefilterType = GetCxFDeviceFilter(uniqueColorSpec.MeasurementCondition);
-
                 // The Device element (polarization, illumination, filter) is written only for
-                // conditions that map to an illumination. For conditions that map to NONE, the
-                // filter and polarization lookups still run, and GetCxFDevicePolarization throws
-                // for any condition other than D, NonFL or AnalysisUV.
+                // conditions that map to an illumination, and only for those are the filter and
+                // polarization looked up.
                 if(illuminationType != DeviceIllumination.Eenum_DeviceIllumination.NONE)
                 {
+                    bool isPolarization = GetCxFDevicePolarization(uniqueColorSpec.MeasurementCondition);
+                    DeviceFilterType.Eenum_DeviceFilterType devicefilterType = GetCxFDeviceFilter(uniqueColorSpec.MeasurementCondition);
                     device.set_DevicePolarization(isPolarization);
                     AssertObjectIsValid(deviceIllumination.setenum_DeviceIllumination(illuminationType));
                     device.assign_DeviceIllumination(deviceIllumination);

@@ -129,8 +129,8 @@ namespace AlraLio.Utility.CxF3
 		}
 
 		/// <summary>
-		/// Unlike the geometry check, a missing spec fails here, and the General condition is
-		/// rejected too, so only UV, Pol and UVFilter pass.
+		/// Unlike the geometry check, a missing spec fails here; General, the condition of a spec
+		/// with no device polarization, filter or illumination, passes with UV, Pol and UVFilter.
 		/// </summary>
 		private bool IsValidMeasurementCondition(CxF3ColorSpecification colorSpecification)
 		{
@@ -138,6 +138,7 @@ namespace AlraLio.Utility.CxF3
 				return false;
 			DeviceMeasurementCondition dmc = colorSpecification.MeasurementSpec.MeasurementCondition;
 			return dmc == DeviceMeasurementCondition.UV 
+				|| dmc == DeviceMeasurementCondition.General
 				|| dmc == DeviceMeasurementCondition.Pol 
 				|| dmc == DeviceMeasurementCondition.UVFilter;
 		}

@@ -45,9 +45,9 @@ namespace AlraLio.Utility.CxF3
         /// <returns>the EcalspaceType corresponding to the calibration standard or Unknown if it is not found or known.</returns>
         public static ECalSpaceType SetCalibrationStandardForCxfString( string calibrationStandard )
         {
-            // Matching is case-insensitive and by prefix, so any text beginning with a known name
-            // maps to it; a null argument throws here.
-            string comparisonString = calibrationStandard.ToLower();
+            // Matching is case-insensitive, in any culture, and by prefix, so any text beginning
+            // with a known name maps to it; a null argument throws here.
+            string comparisonString = calibrationStandard.ToLowerInvariant();
 
             if( comparisonString.StartsWith( "xrga" ) )
             {
@@ -268,7 +268,7 @@ namespace AlraLio.Utility.CxF3
 			cxfDate.secs = dotNetDate.Second;
 
 			// Only whole hours decide UTC, so an offset of 0 hours 30 minutes is marked UTC and
-			// its minutes lost; negative offsets with minutes would wrap in the uint cast.
+			// its minutes lost; the sign is carried by the hours, so -3:30 gives -3 and 30.
 			TimeSpan utcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(dotNetDate);
 			if ( utcOffset.Hours == 0 )
 			{
@@ -276,7 +276,7 @@ namespace AlraLio.Utility.CxF3
 			}
 			else
 			{
-				cxfDate.set_offset(utcOffset.Hours, (uint) utcOffset.Minutes);
+				cxfDate.set_offset(utcOffset.Hours, (uint) Math.Abs(utcOffset.Minutes));
 			}
 
 			return cxfDate;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -95,28 +96,43 @@ namespace AlraLio.Utility.CxF3
 			CxfPalette palette = new CxfPalette("My Palette", new[] {
 				new CxfSample("Spectral", refls, ECalSpaceType.XrgaCalSpace, EIllumObs.IlluminantD50_2Deg, DeviceMeasurementCondition.D),
 				new CxfSample("Lab", 50.12345, 1, 2, ECalSpaceType.XrgaCalSpace, EIllumObs.IlluminantD50_2Deg, DeviceMeasurementCondition.NonFL),
-				new CxfSample("UV", refls, ECalSpaceType.XrdiCalSpace, EIllumObs.IlluminantD65_10Deg, DeviceMeasurementCondition.AnalysisUV)});
+				new CxfSample("UV", refls, ECalSpaceType.XrdiCalSpace, EIllumObs.IlluminantD65_10Deg, DeviceMeasurementCondition.AnalysisUV),
+				// A condition with no device illumination is written without a Device element.
+				new CxfSample("No device", refls, ECalSpaceType.XrdiCalSpace, EIllumObs.IlluminantD65_10Deg, DeviceMeasurementCondition.UV)});
 			string fileName = Path.GetTempFileName();
 
-			builder.Write(palette, fileName);
+			// Written in a time zone three and a half hours behind UTC.
+			string zone = Environment.GetEnvironmentVariable("TZ");
+			Environment.SetEnvironmentVariable("TZ", "America/St_Johns");
+			CultureInfo.CurrentCulture.ClearCachedData();
+			try
+			{
+				builder.Write(palette, fileName);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", zone);
+				CultureInfo.CurrentCulture.ClearCachedData();
+			}
 
 			using (CxF cxf = new CxF())
 			{
 				Assert.AreEqual(elmx_error.elmx_no_error, cxf.loadFile(fileName));
 				Assert.AreEqual("Our app 2.5", cxf.FileInformation.Creator);
 				Assert.AreEqual("Target library export", cxf.FileInformation.Comment);
+				StringAssert.IsMatch("-0[23]:30$", cxf.FileInformation.CreationDate.ToText());
 			}
 
 			foreach (CxfPalette[] palettes in new[] { builder.Read(fileName, "Lib"), builder.ReadString(System.IO.File.ReadAllText(fileName), "Lib") })
 			{
 				CxfSample[] samples = palettes[0].Samples;
-				Assert.AreEqual(new[] { "Spectral", "Lab", "UV" }, Array.ConvertAll(samples, sample => sample.SampleName));
+				Assert.AreEqual(new[] { "Spectral", "Lab", "UV", "No device" }, Array.ConvertAll(samples, sample => sample.SampleName));
 				Assert.AreEqual(45.123, samples[0].ReflValues[0], 1e-9);
 				Assert.AreEqual(refls.Skip(1), samples[2].ReflValues.Skip(1));
 				Assert.AreEqual(new[] { 50.123, 1, 2 }, new[] { samples[1].LabL, samples[1].LabA, samples[1].LabB });
-				Assert.AreEqual(new[] { ECalSpaceType.XrgaCalSpace, ECalSpaceType.XrgaCalSpace, ECalSpaceType.XrdiCalSpace }, Array.ConvertAll(samples, sample => sample.CalSpaceType));
+				Assert.AreEqual(new[] { ECalSpaceType.XrgaCalSpace, ECalSpaceType.XrgaCalSpace, ECalSpaceType.XrdiCalSpace, ECalSpaceType.XrdiCalSpace }, Array.ConvertAll(samples, sample => sample.CalSpaceType));
 				Assert.AreEqual(EIllumObs.IlluminantD65_10Deg, samples[2].IllumObs);
-				Assert.AreEqual(new[] { DeviceMeasurementCondition.Pol, DeviceMeasurementCondition.UVFilter, DeviceMeasurementCondition.UV }, Array.ConvertAll(samples, sample => sample.MeasurementCondition));
+				Assert.AreEqual(new[] { DeviceMeasurementCondition.Pol, DeviceMeasurementCondition.UVFilter, DeviceMeasurementCondition.UV, DeviceMeasurementCondition.General }, Array.ConvertAll(samples, sample => sample.MeasurementCondition));
 			}
 			System.IO.File.Delete(fileName);
 		}

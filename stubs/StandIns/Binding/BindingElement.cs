@@ -330,8 +330,7 @@ namespace StandIns.Binding
             {
                 return text + "Z";
             }
-            int minutes = Math.Abs((int)_offsetMinutes) % 60;
-            return text + string.Format(CultureInfo.InvariantCulture, "{0}{1:00}:{2:00}", _offsetHours < 0 ? "-" : "+", Math.Abs(_offsetHours), minutes);
+            return text + string.Format(CultureInfo.InvariantCulture, "{0}{1:00}:{2:00}", _offsetHours < 0 ? "-" : "+", Math.Abs(_offsetHours), _offsetMinutes);
         }
 
         public void FromText(string text)
