@@ -414,24 +414,24 @@ namespace AlraLio.Utility.CxF3
 					}
 			else if (sourceColor.HasLabValues)
 						{
-				ColorCIELab cxfColor2 = new ColorCIELab();
+				ColorCIELab cxfLabColor = new ColorCIELab();
 
 				string colorValueSpecId = GetCxfColorValueSpecId(sourceColor, colorSpecs);
-				AssertNoLmxError(cxfColor2.set_ColorSpecification(colorValueSpecId));
+				AssertNoLmxError(cxfLabColor.set_ColorSpecification(colorValueSpecId));
 				
-				AssertNoLmxError(cxfColor2.set_Name(sourceColor.SampleName));
+				AssertNoLmxError(cxfLabColor.set_Name(sourceColor.SampleName));
 				
 				double roundedL = MathEx.Round(sourceColor.LabL, 3);
 				double roundedA = MathEx.Round(sourceColor.LabA, 3);
 				double roundedB = MathEx.Round(sourceColor.LabB, 3);
 				
-				AssertNoLmxError(cxfColor2.set_L(roundedL));
-				AssertNoLmxError(cxfColor2.set_A(roundedA));
-				AssertNoLmxError(cxfColor2.set_B(roundedB));
-				AssertObjectIsValid(cxfColor2.is_occurs_ok());
+				AssertNoLmxError(cxfLabColor.set_L(roundedL));
+				AssertNoLmxError(cxfLabColor.set_A(roundedA));
+				AssertNoLmxError(cxfLabColor.set_B(roundedB));
+				AssertObjectIsValid(cxfLabColor.is_occurs_ok());
 						
 				AssertNoLmxError(colorValues.append_inner_ColorValues());
-				colorValues.back_inner_ColorValues().assign_ColorCIELab(cxfColor2);
+				colorValues.back_inner_ColorValues().assign_ColorCIELab(cxfLabColor);
 			}
 			else
 			{

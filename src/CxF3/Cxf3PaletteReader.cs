@@ -197,14 +197,14 @@ namespace AlraLio.Utility.CxF3
 					}
 				case GeometryChoiceType.elmx_chosen.elmx_SingleAngle:
 					var singleAngle = ((GeometryChoiceType) measurementSpecCxf.GeometryChoice).SingleAngle;
-					double non45Angle = singleAngle.IlluminationAngle;
-					double non45Value = singleAngle.MeasurementAngle;
+					double illuminationAngle = singleAngle.IlluminationAngle;
+					double measurementAngle = singleAngle.MeasurementAngle;
 					// Illumination 45 with measurement 0 is 45/0; the reverse below is 0/45.
-					if (Math.Abs(non45Angle - 45) < 0.0001 && Math.Abs(non45Value - 0) < 0.0001)
+					if (Math.Abs(illuminationAngle - 45) < 0.0001 && Math.Abs(measurementAngle - 0) < 0.0001)
 					{
 						return Cxf3MeasurementGeometries.FortyFiveZero;
 					}
-					else if (Math.Abs(non45Angle - 0) < 0.0001 && Math.Abs(non45Value - 45) < 0.0001)
+					else if (Math.Abs(illuminationAngle - 0) < 0.0001 && Math.Abs(measurementAngle - 45) < 0.0001)
 					{
 						return Cxf3MeasurementGeometries.ZeroFortyFive;
 					}
@@ -363,7 +363,6 @@ namespace AlraLio.Utility.CxF3
 				throw new ApplicationException(ResourceBundleAlraLioUtility.GetResourceBundle().GetString("The Reflectance Spectrum element is malformed because it does not contain a starting wave length element."));
 			}
 
-			//step 3: deal with data.
 			uint reflectanceDataSize = cxfReflectanceSpectrum.size_ReflectanceSpectrum();
 
 			// At least 31 values are required even though values outside 400-700 nm are skipped,
