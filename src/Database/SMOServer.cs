@@ -303,12 +303,12 @@ namespace AlraLio.Utility.Database
                iSchemaIndex = i;
             }
          }
-         int iIndexUserIndex = -1;
+         int iUserIndex = -1;
          for (int i = 0; i < db.Users.Count; i++)
          {
             if (db.Users[i].Login.Equals(loginName))
             {
-               iIndexUserIndex = i;
+               iUserIndex = i;
             }
          }
 
@@ -319,10 +319,10 @@ namespace AlraLio.Utility.Database
             Console.Out.WriteLine("Dropping schema from Database [{0}] for User [{1}]", databaseName, loginName);
             db.Schemas[iSchemaIndex].Drop();
          }
-         if (iIndexUserIndex != -1)
+         if (iUserIndex != -1)
          {
             Console.Out.WriteLine("Dropping user from Database [{0}] for User [{1}]", databaseName, loginName);
-            db.Users[iIndexUserIndex].Drop();
+            db.Users[iUserIndex].Drop();
          }
 
 
@@ -360,7 +360,6 @@ namespace AlraLio.Utility.Database
          smoBackup.Devices.AddDevice(backupFileName, DeviceType.File);
          smoBackup.Database = databaseName;
          smoBackup.Action = BackupActionType.Database;
-         smoBackup.Initialize = true;
          // Progress events arrive every 10 percent.
          smoBackup.PercentCompleteNotification = 10;
          smoBackup.SqlBackup(_sqlSMOServer);
