@@ -172,7 +172,7 @@ namespace AlraLio.Utility.Calculators
 		{
 			// The int cast truncates toward zero: -1.27 with 10 gives -1.2. value * multiplier
 			// must fit in an int.
-			return (double)((int)(value*multiplier))/(double)multiplier;
+			return (int)(value*multiplier)/(double)multiplier;
 		}
 
 		public static double Truncate(double value, int iDigits)

@@ -48,7 +48,7 @@ namespace AlraLio.Utility.Diagnostics
                     // Opens the file with the handler registered for its type. A missing file is
                     // skipped with no error.
                     ShellExecute(IntPtr.Zero, "open", _fName, null, null,
-                        /*SW_SHOWNORMAL*/ 1);
+                        SW_SHOWNORMAL);
                 }
             }
         }
@@ -128,13 +128,13 @@ namespace AlraLio.Utility.Diagnostics
 
         public virtual void SetOnTop(IntPtr hWnd)
         {
-            var ThisForeWindowHandle = GetForegroundWindow();
+            var foregroundWindowHandle = GetForegroundWindow();
             // Nothing to do when the window already has the foreground.
-            if (hWnd == ThisForeWindowHandle) return;
+            if (hWnd == foregroundWindowHandle) return;
 
             // Returns the thread that created the window. Passing zero as the second argument
             // skips fetching the process id.
-            var previousForeThreadId = GetWindowThreadProcessId(ThisForeWindowHandle, IntPtr.Zero);
+            var previousForeThreadId = GetWindowThreadProcessId(foregroundWindowHandle, IntPtr.Zero);
             var appThreadId = GetWindowThreadProcessId(hWnd, IntPtr.Zero);
 
             // When the foreground window belongs to another thread, input is attached for a moment
@@ -143,11 +143,11 @@ namespace AlraLio.Utility.Diagnostics
             {
                 // Attach the other thread if it is in minimized mode. It works fine in maximixed mode.
                 AttachThreadInput(previousForeThreadId, appThreadId, 1);
-                bool rett = SetForegroundWindow(hWnd);
+                bool bForegroundSet = SetForegroundWindow(hWnd);
                 // Detach the attached thread
                 AttachThreadInput(previousForeThreadId, appThreadId, 0);
                 // Do it again again, since Thread Detaching undo the operation we did previously
-                if (!rett)
+                if (!bForegroundSet)
                 {
                     SetForegroundWindow(hWnd);
                 }
