@@ -3,16 +3,13 @@ namespace AlraLio.Utility
     public class GenericEventWithStringHandlerHelper
     {
         /// <summary>
-        /// Each helper in this file copies the delegate to a local first, so the null check and the
-        /// call use the same delegate. With no subscribers nothing happens.
+        /// With no subscribers nothing happens, here and in each helper below.
         /// </summary>
         public static void FireEvent(GenericEventWithStringHandler eventHandler, string str)
         {
-            GenericEventWithStringHandler handler = eventHandler;
-
-            if (handler != null)
+            if (eventHandler != null)
             {
-                handler(str);
+                eventHandler(str);
             }
         }
     }
@@ -21,11 +18,9 @@ namespace AlraLio.Utility
     {
         public static void FireEvent(GenericEventWithBoolHandler eventHandler, bool b)
         {
-            GenericEventWithBoolHandler handler = eventHandler;
-
-            if (handler != null)
+            if (eventHandler != null)
             {
-                handler(b);
+                eventHandler(b);
             }
         }
     }
@@ -34,11 +29,9 @@ namespace AlraLio.Utility
     {
         public static void FireEvent(GenericEventHandler eventHandler)
         {
-            GenericEventHandler handler = eventHandler;
-
-            if (handler != null)
+            if (eventHandler != null)
             {
-                handler();
+                eventHandler();
             }
         }
     }
@@ -50,11 +43,9 @@ namespace AlraLio.Utility
         /// </summary>
         public static void FireEvent(GenericErrorEventHandler eventHandler, System.Exception exception)
         {
-            GenericErrorEventHandler handler = eventHandler;
-
-            if (handler != null)
+            if (eventHandler != null)
             {
-                handler(exception);
+                eventHandler(exception);
             }
         }
     }

@@ -3,16 +3,13 @@ namespace AlraLio.Utility
     public class GenericEventWithTwoArgumentsHandlerHelper
     {
         /// <summary>
-        /// Same pattern as the one-argument helper: the null check and the call use one captured
-        /// delegate.
+        /// Same as the one-argument helper: with no subscribers nothing happens.
         /// </summary>
         public static void FireEvent<T, V>(GenericEventWithTwoArgumentsHandler<T, V> handler, T arg, V arg2)
         {
-            GenericEventWithTwoArgumentsHandler<T, V> handler1 = handler;
-
-            if (handler1 != null)
+            if (handler != null)
             {
-                handler1(arg, arg2);
+                handler(arg, arg2);
             }
         }
     }
