@@ -13,7 +13,7 @@ namespace AlraLio.Utility {
 	/// </summary>
 	[TestFixture]
 	[Platform("Win")]
-	public class TestIniFileLocationHelper : MockTestClass {
+	public class TestFileLocationHelper : MockTestClass {
 		
 		/// <summary>
 		/// Tests that need a different edition replace this inside the replay block. Otherwise it
